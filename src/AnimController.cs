@@ -26,7 +26,7 @@ public class AnimController : MonoBehaviour {
     {
        animator.SetBool("Anim", false);
 
-       // The knob ending hands over to the capsule animation; the capsule ending hides itself.
+       // The knob ending hands over to the capsule animation; the capsule ending ends the draw and hides itself.
        if (gameObject.name == "Knob")
         {
             // Expects UIGacha two levels up the hierarchy.
@@ -36,6 +36,7 @@ public class AnimController : MonoBehaviour {
         }
         else if (gameObject.name == "Gacha")
         {
+            transform.parent.parent.GetComponent<UIGacha>().IsAniming = false;
             gameObject.SetActive(false);
         }
     }

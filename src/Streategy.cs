@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TORVALOR.DATA.RES;
-using TORVALOR.DATA.LOGIC;
 
 /// <summary>
 /// Static lookups that map a category code to the catalogue list holding its props, in three forms:

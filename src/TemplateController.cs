@@ -1,6 +1,4 @@
 using UnityEngine;
-using TORVALOR;
-using TORVALOR.DATA;
 
 public class TemplateController : MonoBehaviour {
 

@@ -137,7 +137,7 @@ public class UIGacha : MonoBehaviour
 
         if (option == EDrawOption.Consumption)
         {
-            ChargeBar.Charging();
+            ChargeBar.Charging(.3f);
 
             // Only a paid draw deducts coins; a free draw plays the same charge bar and animation.
             DataManager.Instance.DataUser.GachaCoin -= 3;
@@ -145,8 +145,20 @@ public class UIGacha : MonoBehaviour
         }
         else if (option == EDrawOption.TimerFree)
         {
-            ChargeBar.Charging();
+            ChargeBar.Charging(.3f);
         }
+
+        // The prize is owned from now on: a colour also brings its prop (the first six characters of
+        // its Id); an Id already owned counts up.
+        User user = DataManager.Instance.DataUser;
+        bool isLump = DataManager.Instance.DataLumps.LumpList.Exists(l => l.Id == RandomProp.Id);
+        List<PropRecord> owned = isLump ? user.OwnedLumpList : user.OwnedPropList;
+        PropRecord same = owned.Find(p => p.Id == RandomProp.Id);
+        if (same != null) same.Count++; else owned.Add(RandomProp);
+        if (isLump && !user.OwnedPropList.Exists(p => p.Id == RandomProp.Id.Substring(0, 6)))
+            user.OwnedPropList.Add(new PropRecord(RandomProp.Id.Substring(0, 6), EUnlockType.Gacha));
+        DataManager.Instance.SaveObjectToCipherText(user, DataManager.Instance.UserDataPath);
+        RefreshData();
     }
 
     public void RefreshData()

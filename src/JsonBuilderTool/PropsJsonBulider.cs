@@ -313,6 +313,8 @@ namespace JsonBuilderTool
             // background
             backgroundIconPath = Application.dataPath + "/Resources/Items/Decorations/Background";
             backgroundResPath = Application.dataPath + "/Resources/Props/Decorations/Background";
+
+            GenerateItemsJson();
         }
         #endregion
 
@@ -391,6 +393,7 @@ namespace JsonBuilderTool
 
                 SkinModel model = new SkinModel()
                 {
+                    Id = categoryId + tempTxt,
                     Index = i,
                     Category = categoryName,
                     IconPath = "Items/" + categoryName + "/" + iconFileInfo[i].Name.Replace(".png", string.Empty),

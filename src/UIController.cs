@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// Holds the menu state (selected category and item) and the bodies, and stretches the lower menus.
+/// </summary>
+public class UIController : MonoBehaviour
+{
+    public static UIController Instance;
+
+    public List<Transform> BodyList = new List<Transform>();
+    public int FirIndex;
+    public int SecIndex;
+    public Identity PropIdentity;
+    public bool SecThirdMenuIsExpanding;
+
+    public DOTweenAnimation SecMenuTween;
+    public DOTweenAnimation ThirMenuTween;
+    public DOTweenAnimation CollectionMenuTween;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// "extend" opens the second- and third-level menus and, with flag, moves the bodies up so the
+    /// menus do not cover them; any other dir closes the menus.
+    /// </summary>
+    public void SecThirdStretch(string dir, bool flag = true)
+    {
+        if (dir == "extend")
+        {
+            SecMenuTween.DOPlayForward();
+            ThirMenuTween.DOPlayForward();
+            SecThirdMenuIsExpanding = true;
+            if (flag)
+            {
+                BodyController.Instance.MoveBody(1);
+            }
+        }
+        else
+        {
+            SecMenuTween.DOPlayBackwards();
+            ThirMenuTween.DOPlayBackwards();
+            SecThirdMenuIsExpanding = false;
+        }
+    }
+
+    /// <summary>
+    /// Dresses the selected body in the initial outfit with the current background and resets its
+    /// Recorder to its state after Start.
+    /// </summary>
+    public void ResetBody()
+    {
+        Template template = JsonMapper.ToObject<Template>(Resources.Load<TextAsset>("Data/InitialTemplate").text);
+        template.Background = BodyController.Instance.CurrentBackground;
+        BodyController.Instance.Body.GetComponent<BodyDecorator>().LoadTemplate(template);
+
+        Recorder recorder = BodyController.Instance.Body.GetComponent<Recorder>();
+        recorder.SelectedProps.Clear();
+        recorder.SendMessage("Start");
+    }
+}
