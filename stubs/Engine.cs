@@ -49,6 +49,20 @@ namespace UnityEngine
         /// <summary>Work the host runs at the start of the next frame (a click, a pointer event).</summary>
         public static readonly Queue<Action> NextFrame = new Queue<Action>();
 
+        /// <summary>Empties the scene and the stand-ins' state, for a new start in the same process.</summary>
+        public static void Reset()
+        {
+            Roots.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear(); pendingDestroy.Clear(); NextFrame.Clear();
+            Loaded = false;
+            Time.time = 0;
+            Time.frameCount = 0;
+            Input.PointerTarget = null;
+            Input.DownFrame = -1;
+            EasyTouch.Reset();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
+            GoogleMobileAds.Api.InterstitialAd.NoFill.Clear();
+        }
+
         /// <summary>Starts the scene: Awake and OnEnable on every active object.</summary>
         public static void LoadScene()
         {

@@ -35,6 +35,8 @@ public static class EasyTouch
         if (delta < 0) On_PinchIn?.Invoke(g); else On_PinchOut?.Invoke(g);
     }
 
+    internal static void Reset() { On_PinchIn = On_PinchOut = null; On_Twist = null; }
+
     public static void Twist(float angle) => On_Twist?.Invoke(new Gesture { twistAngle = angle });
 }
 
@@ -58,7 +60,8 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd
     {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
+        internal static void Reset() => Instance = new RewardBasedVideoAd();
         public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
         bool loaded;
