@@ -99,18 +99,20 @@ public class Host
         var args = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (args.Length == 0 || args[0].StartsWith("#")) return true;
         float F(int i) => float.Parse(args[i], CultureInfo.InvariantCulture);
+        // A path is the rest of the line (names may hold spaces); scroll's last word is its DY.
+        string path = string.Join(" ", args.Skip(1).Take(args[0] == "scroll" ? args.Length - 2 : args.Length));
         GameObject go;
         switch (args[0])
         {
             case "tap":
-                if ((go = Active(args[1])) == null) break;
+                if ((go = Active(path)) == null) break;
                 PointerDown(go);
                 Engine.Frame();
                 Engine.NextFrame.Enqueue(() => Click(go));
                 Frames(3);
                 break;
             case "press":
-                if ((go = Active(args[1])) == null) break;
+                if ((go = Active(path)) == null) break;
                 PointerDown(go);
                 pressed = go;
                 Engine.NextFrame.Enqueue(() => Handler<IPointerDownHandler>(go)?.OnPointerDown(pointer));
@@ -127,7 +129,7 @@ public class Host
                 Engine.Frame();
                 break;
             case "over":
-                if ((go = Active(args[1])) == null) break;
+                if ((go = Active(path)) == null) break;
                 Input.PointerTarget = go;
                 if (!hovered.Contains(go))
                 {
@@ -158,8 +160,8 @@ public class Host
                 Engine.Frame();
                 break;
             case "scroll":
-                if ((go = Active(args[1])) == null) break;
-                go.GetComponent<ScrollRect>().Scroll(F(2));
+                if ((go = Active(path)) == null) break;
+                go.GetComponent<ScrollRect>().Scroll(F(args.Length - 1));
                 Engine.Frame();
                 break;
             case "frames":
@@ -175,8 +177,8 @@ public class Host
             case "dump":
                 if (args.Length > 1)
                 {
-                    go = Resolve(args[1]);
-                    if (go == null) output.WriteLine("no object " + args[1]);
+                    go = Resolve(path);
+                    if (go == null) output.WriteLine("no object " + path);
                     else Dump(go.transform, 0);
                 }
                 else foreach (var root in Engine.Roots.ToList()) Dump(root.transform, 0);

@@ -207,7 +207,7 @@ public static class Scene
             Add<Image>(Node("Checkmark", Add<Image>(Node("Background", t.transform)).transform));
         }
 
-        var scrollView = Node("Scroll View", canvas.transform);
+        var scrollView = Node("ItemScroll", canvas.transform);
         ui.ThirMenuTween = Add<DOTweenAnimation>(scrollView);
         var scroll = Add<ScrollRect>(scrollView);
         var thirContent = Node("ThirContent", Node("Viewport", scrollView.transform).transform);
