@@ -22,8 +22,8 @@ public class CollectionMenu : MonoBehaviour
         FileInfo[] fis =  di.GetFiles("*.png");
 
         int i = 0;
-        // Files fill the slots in the order GetFiles returns them; this assumes there are no more
-        // PNGs than TemplateImag entries.
+        // Each TemplatePic<i>.png goes back to slot i; this assumes there are no more PNGs than
+        // TemplateImag entries.
         foreach (var f in fis)
         {
             byte[] pngData;
@@ -39,6 +39,7 @@ public class CollectionMenu : MonoBehaviour
             t.LoadImage(pngData);
             t.Apply();
 
+            i = int.Parse(f.Name.Substring("TemplatePic".Length, f.Name.Length - "TemplatePic".Length - ".png".Length));
             TemplateImag[i].sprite = Sprite.Create(t,new Rect(0,0,t.width,t.height),new Vector2(0.5f,0.5f),100);
 
             i++;

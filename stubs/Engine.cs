@@ -12,7 +12,8 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool destroyed;
         [NonSerialized] string objName;
-        public virtual string name { get => objName; set => objName = value; }
+        public virtual string name { get => IsDead ? throw Missing() : objName; set => objName = value; }
+        internal Exception Missing() => new Exception("MissingReferenceException: the object has been destroyed but you are still trying to access it");
 
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.IsDead;
         public static bool operator ==(Object a, Object b)
@@ -327,7 +328,7 @@ namespace UnityEngine
             foreach (var t in types.Where(t => !typeof(Transform).IsAssignableFrom(t))) AddComponent(t);
         }
 
-        public override string name { get => goName; set => goName = value; }
+        public override string name { get => destroyed ? throw Missing() : goName; set => goName = value; }
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
