@@ -61,7 +61,6 @@ namespace UnityEngine
             Input.DownFrame = -1;
             EasyTouch.Reset();
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
-            GoogleMobileAds.Api.InterstitialAd.NoFill.Clear();
         }
 
         /// <summary>Starts the scene: Awake and OnEnable on every active object.</summary>

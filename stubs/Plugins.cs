@@ -86,8 +86,6 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        /// <summary>Ad units that get no fill (for trying the fallbacks).</summary>
-        public static readonly System.Collections.Generic.HashSet<string> NoFill = new System.Collections.Generic.HashSet<string>();
         readonly string unit;
         bool loaded;
         public event EventHandler<EventArgs> OnAdClosed;
@@ -96,7 +94,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Console.WriteLine("ads: request interstitial " + unit);
-            if (!NoFill.Contains(unit)) Engine.After(Ads.FillSeconds, () => loaded = true);
+            Engine.After(Ads.FillSeconds, () => loaded = true);
         }
         public void Show()
         {
