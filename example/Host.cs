@@ -206,7 +206,7 @@ public class Host
         else if (t.localPosition.x != 0 || t.localPosition.y != 0) s.Append(" pos=" + t.localPosition);
         if (t.localScale.x != 1 || t.localScale.y != 1) s.Append(" scale=" + t.localScale);
         if (t.localEulerAngles.z != 0) s.Append(" rot=" + t.localEulerAngles.z.ToString("0.##"));
-        foreach (var c in t.gameObject.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == t.gameObject))
+        foreach (var c in t.gameObject.GetComponents<Component>())
         {
             switch (c)
             {

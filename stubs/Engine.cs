@@ -32,7 +32,6 @@ namespace UnityEngine
             var clone = Engine.Clone(go, parent);
             return original is GameObject ? (T)(Object)clone : (T)(Object)clone.GetComponent(original.GetType());
         }
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
         public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
     }
@@ -228,14 +227,7 @@ namespace UnityEngine
             go.activeSelfFlag = src.activeSelf;
             map[src] = go;
             map[src.transform] = go.transform;
-            foreach (var c in src.components.Skip(1))
-            {
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                copy.gameObject = go;
-                go.components.Add(copy);
-                Register(copy);
-                map[c] = copy;
-            }
+            foreach (var c in src.components.Skip(1)) map[c] = go.Attach(c.GetType());
             foreach (var child in src.transform.children)
             {
                 var cc = CloneTree(child.gameObject, map);
@@ -341,18 +333,25 @@ namespace UnityEngine
             else { bool was = activeInHierarchy; if (was) Engine.Deactivate(this); activeSelfFlag = false; }
         }
 
-        public Component AddComponent(Type type)
+        internal Component Attach(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
             Engine.Register(c);
+            return c;
+        }
+
+        public Component AddComponent(Type type)
+        {
+            var c = Attach(type);
             Engine.Awaken(c);
             return c;
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public T GetComponent<T>() => transform.GetComponent<T>();
         public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
         /// <summary>An active object by name, or by path from a root.</summary>
@@ -418,12 +417,7 @@ namespace UnityEngine
         static void Send(GameObject go, string method, object value)
         {
             foreach (var c in go.components.OfType<MonoBehaviour>().ToList())
-            {
-                var m = Engine.Find(c.GetType(), method, 1) ?? Engine.Find(c.GetType(), method, 0);
-                if (m == null) continue;
-                try { m.Invoke(c, m.GetParameters().Length == 1 ? new[] { value } : new object[0]); }
-                catch (Exception e) { Engine.LogException(e); }
-            }
+                if (!Engine.Call(c, method, value)) Engine.Call(c, method);
         }
     }
 
