@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -244,7 +245,7 @@ public static class Scene
 
         var arrowGo = Node("UIArrow", canvas.transform);
         Add<Image>(arrowGo);
-        Add<Button>(arrowGo);
+        Add<Button>(arrowGo).onClick.AddListener(ui.OnArrowBtnClick);
         var arrow = Add<UIArrow>(arrowGo);
         arrow.ArrowUp = Art("UI/arrow_up");
         arrow.ArrowUpPressed = Art("UI/arrow_up_pressed");
@@ -324,7 +325,12 @@ public static class Scene
         game.ClearBtnTween = Add<DOTweenAnimation>(Btn("ClearBtn", uiGameGo.transform, game.OnClearBodyBtnClick).gameObject);
         game.HelpBtnTween = Add<DOTweenAnimation>(Btn("HelpBtn", uiGameGo.transform, game.OnHelpBtnClick).gameObject);
         game.CommentBtnTween = Add<DOTweenAnimation>(Btn("CommentBtn", uiGameGo.transform, () => commentPanel.SetActive(true)).gameObject);
-        game.AudioBtnTween = Add<DOTweenAnimation>(Btn("AudioBtn", uiGameGo.transform, null).gameObject);
+        // The audio button is a Toggle bound to the mute of the scene's sound sources.
+        var audioBtn = Node("AudioBtn", uiGameGo.transform);
+        Add<Image>(audioBtn);
+        game.AudioBtnTween = Add<DOTweenAnimation>(audioBtn);
+        var sources = gachaPanel.GetComponentsInChildren<AudioSource>(true).Append(audio.EffectSource).ToArray();
+        Add<Toggle>(audioBtn).onValueChanged.AddListener(on => { foreach (var s in sources) s.mute = on; });
         Btn("AddBtn", uiGameGo.transform, game.OnAddBtnClick);
         Btn("ScreenshotBtn", uiGameGo.transform, game.OnScreenshotBtnClick);
         Btn("GachaBtn", uiGameGo.transform, () => { game.OnGachaBtnClick(); gachaPanel.SetActive(true); });

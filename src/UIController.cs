@@ -27,7 +27,7 @@ public class UIController : MonoBehaviour
 
     /// <summary>
     /// "extend" opens the second- and third-level menus and, with flag, moves the bodies up so the
-    /// menus do not cover them; any other dir closes the menus.
+    /// menus do not cover them; any other dir closes the menus and, with flag, moves the bodies back down.
     /// </summary>
     public void SecThirdStretch(string dir, bool flag = true)
     {
@@ -46,7 +46,39 @@ public class UIController : MonoBehaviour
             SecMenuTween.DOPlayBackwards();
             ThirMenuTween.DOPlayBackwards();
             SecThirdMenuIsExpanding = false;
+            if (flag)
+            {
+                BodyController.Instance.MoveBody(-1);
+            }
         }
+    }
+
+    /// <summary>
+    /// Arrow up raises the collection menu; arrow down lowers the open menus, or else the collection
+    /// menu. The bodies move with them and the arrow flips.
+    /// </summary>
+    public void OnArrowBtnClick()
+    {
+        if (UIArrow.Instance.IsUp)
+        {
+            CollectionMenuTween.DOPlayForward();
+            BodyController.Instance.MoveBody(1);
+            UIArrow.Instance.IsUp = false;
+            UIArrow.Instance.ChangeSpriteTo("down");
+            return;
+        }
+
+        if (SecThirdMenuIsExpanding)
+        {
+            SecThirdStretch("shrink");
+        }
+        else
+        {
+            CollectionMenuTween.DOPlayBackwards();
+            BodyController.Instance.MoveBody(-1);
+        }
+        UIArrow.Instance.IsUp = true;
+        UIArrow.Instance.ChangeSpriteTo("up");
     }
 
     /// <summary>

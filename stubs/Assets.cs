@@ -83,12 +83,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool mute;
         [NonSerialized] float endTime = -1;
         public bool isPlaying => Time.time < endTime;
         public void Play()
         {
             endTime = Time.time + (clip ? clip.length : 0);
-            Console.WriteLine("sound: " + (clip ? clip.name : name));
+            if (!mute) Console.WriteLine("sound: " + (clip ? clip.name : name));
         }
     }
 
