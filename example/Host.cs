@@ -131,6 +131,11 @@ public class Host
             case "over":
                 if ((go = Active(path)) == null) break;
                 Input.PointerTarget = go;
+                foreach (var left in hovered.Where(h => h != go).ToList())
+                {
+                    hovered.Remove(left);
+                    Engine.NextFrame.Enqueue(() => Handler<IPointerExitHandler>(left)?.OnPointerExit(pointer));
+                }
                 if (!hovered.Contains(go))
                 {
                     hovered.Add(go);

@@ -283,6 +283,7 @@ public class BodyController : MonoBehaviour
 			slot.Find("Base").GetComponent<SpriteRenderer>().color = lump.Basic;
 		if (slot.Find("Subline"))
 			slot.Find("Subline").GetComponent<SpriteRenderer>().color = lump.Line;
+		Destroy(lump);
 	}
 
 	public void Dye(ColorLump lump, Transform slot = null)

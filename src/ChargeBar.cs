@@ -11,6 +11,7 @@ public class ChargeBar : MonoBehaviour
         if (PlayerPrefs.HasKey("ChargeProgress"))
         {
             ChargeFill.fillAmount = PlayerPrefs.GetFloat("ChargeProgress");
+            ChargeFull = ChargeFill.fillAmount == 1;
         }
         else
         {
@@ -34,6 +35,7 @@ public class ChargeBar : MonoBehaviour
     public void ResetChargeBar()
     {
         ChargeFill.fillAmount = 0;
+        ChargeFull = false;
         PlayerPrefs.SetFloat("ChargeProgress", ChargeFill.fillAmount);
     }
 }

@@ -60,8 +60,7 @@ public class ColorBox : MonoBehaviour
 
         if (colorLump != null && colorPath != null)
         {
-            // The offset counts the sprite variants ahead of the dye lumps, which lets a sibling
-            // index be mapped back to a position in colorLump.
+            // The offset counts the sprite variants ahead of the dye lumps.
             offset = colorPath.Length;
 
             SpawnLumps(colorPath);
@@ -78,8 +77,8 @@ public class ColorBox : MonoBehaviour
     }
 	
 	/// <summary>
-	/// Gacha colours the user does not own are skipped without a placeholder, so later sibling
-	/// indices no longer match array positions.
+	/// Gacha colours the user does not own are skipped without a placeholder, so sibling indices
+	/// don't match array positions; a picked lump is looked up by the Id on its IdentityTag.
 	/// </summary>
 	public void SpawnLumps(ColorRes[] colors, int offset = 0)
 	{
@@ -144,9 +143,8 @@ public class ColorBox : MonoBehaviour
 
         if (colorLump != null && colorPath != null)
         {
-            // Entries before colorPath.Length are sprite variants and the ones after are dye
-            // lumps.
-            if (toggle.transform.parent.GetSiblingIndex() < colorPath.Length)
+            // Sprite variants come first and dye lumps after them.
+            if (colorPath.Any(l => l.Id == toggle.GetComponent<IdentityTag>().IdentityInfo.Id))
                 ChangeColor(toggle);
             else
                 DyeColor(toggle);
@@ -198,7 +196,7 @@ public class ColorBox : MonoBehaviour
     private void DyeColor(Toggle toggle)
     {
         // 查表
-        string resPath = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump[toggle.transform.parent.GetSiblingIndex() - offset].ResPath;
+        string resPath = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump.Where(l => l.Id == toggle.GetComponent<IdentityTag>().IdentityInfo.Id).Single().ResPath;
         var l = Resources.Load<ColorLump>(resPath);
 
         BodyController.Instance.Dye(l);
@@ -213,7 +211,7 @@ public class ColorBox : MonoBehaviour
     private void DyeEyeColor(Toggle toggle)
     {
         // 查表
-        string resPath = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump[toggle.transform.parent.GetSiblingIndex()].ResPath;
+        string resPath = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump.Where(l => l.Id == toggle.GetComponent<IdentityTag>().IdentityInfo.Id).Single().ResPath;
         var l = Resources.Load<EyeColorLump>(resPath);
 
         BodyController.Instance.DyeEye(l, dir);

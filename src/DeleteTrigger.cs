@@ -41,9 +41,9 @@ public class DeleteTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 		if (eventData.pointerId != BodyPointerId) return;
 		trashImage.localScale = Vector3.one;
 
-		// Deletion happens only after release: while the pointer is still down, Locked is true and
-		// leaving the zone does nothing.
-		if (BodyController.Instance.Body.GetComponent<InteractionController>().Locked) return;
+		// Deletion happens only after release: while the pointer is still down, the target's Locked
+		// is true and leaving the zone does nothing. A deleted target is forgotten.
+		if (TargetObject == null || TargetObject.GetComponent<InteractionController>().Locked) return;
 		// Bodies go through RemoveBody to keep sorting orders and selection consistent. Anything
 		// else is just destroyed.
 		if (TargetObject.name.Contains("Body"))
@@ -55,6 +55,7 @@ public class DeleteTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 		{
 			Destroy(TargetObject);
 		}
+		TargetObject = null;
 	}
 
 	// Check the finger whether still touch the screen. Forcing prevent from the invalidation touch count.

@@ -72,6 +72,8 @@ public class InteractionController : MonoBehaviour,
 
 	public void OnDrag(PointerEventData eventData)
 	{
+		// A press blocked by an open color box leaves Locked false, and its drag does nothing.
+		if (!Locked) return;
 		var currentPoint = Camera.main.ScreenToWorldPoint(eventData.position);
 		// The finger's world movement is applied directly, so the body stays under the finger at
 		// any zoom.

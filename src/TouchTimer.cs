@@ -38,6 +38,8 @@ public class TouchTimer : MonoBehaviour
         }
         else
         {
+            // Deactivation stopped any countdown, so InitTimer starts a new one.
+            isTiming = false;
             InitTimer();
         }
     }

@@ -34,8 +34,7 @@ public class UIGacha : MonoBehaviour
     Coroutine coroutine;
     private void OnEnable()
     {
-        // Subscribed on every enable and never removed in OnDisable, so each reopening of this
-        // panel adds another handler to the callback.
+        // Subscribed on every enable and removed in OnDisable.
         AdManager.Instance.InterstitialCloseCallback += InterstitialClosedCallback;
         AdManager.Instance.RequestBanner();
 
@@ -57,6 +56,7 @@ public class UIGacha : MonoBehaviour
     }
     private void OnDisable()
     {
+        AdManager.Instance.InterstitialCloseCallback -= InterstitialClosedCallback;
         AdManager.Instance.BannerView.Hide();
     }
 

@@ -180,7 +180,7 @@ public class UIGame : MonoBehaviour
         // the same second share a file and the later one overwrites it.
         SharedImagFileName = string.Format("CuteGirl{0}{1}{2}{3}{4}{5}.png", d1.Year, d1.Month, d1.Day, d1.Hour, d1.Minute, d1.Second);
         string filename;
-        if (Application.platform == RuntimePlatform.Android)
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             filename = System.IO.Path.Combine(Application.persistentDataPath, SharedImagFileName);
         }

@@ -106,6 +106,9 @@ public class UIHelpInfo : MonoBehaviour
         transform.position = initalPos;
         // 重新设置初始页码
         factor = 4;
+        // Hiding the panel cuts off a running page move, which would have re-enabled the arrows.
+        RightArrowBtn.interactable = true;
+        LeftArrowBtn.interactable = true;
 
         if (Singleton<GameManager>.Instance.IsFirstRun)
         {

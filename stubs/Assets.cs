@@ -12,7 +12,7 @@ namespace UnityEngine
     public class CreateAssetMenuAttribute : Attribute { }
     public class HideInInspectorAttribute : Attribute { }
     public enum TextureFormat { RGB24, RGBA32 }
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android }
+    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android, IPhonePlayer }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch { public TouchPhase phase; }
 

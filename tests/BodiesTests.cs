@@ -22,10 +22,15 @@ public class BodiesTests
         game.Run("press Decorations/Animal/#0", "drag 192 0");
         Assert.Equal("forward", Tween("Canvas/DeleteTrigger"));
         Assert.Equal(1f, animals.GetChild(0).localPosition.x, 3);
+        game.Run("over Canvas/DeleteTrigger", "over Canvas/UIGame");
+        Assert.Equal(2, animals.childCount);
         game.Run("over Canvas/DeleteTrigger", "release");
         Assert.Equal(1, animals.childCount);
         Assert.Equal("decorate_animal_1", Game.Sprite("Decorations/Animal/#0"));
         Assert.Equal("backward", Tween("Canvas/DeleteTrigger"));
+
+        game.Run("press Canvas/UIGame", "over Canvas/DeleteTrigger", "over Canvas/UIGame", "release");
+        Assert.Equal(1, animals.childCount);
         game.NoException();
     }
 

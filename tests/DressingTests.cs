@@ -110,6 +110,10 @@ public class DressingTests
         game.Run("tap Canvas/SecMenu/SecToggle1", "tap Canvas/SecMenu/SecToggle0", "tap " + Game.Items + "/#0/Toggle", "tap " + Game.Items + "/#0/Toggle");
         Assert.Equal(3, Game.Find(Game.Box).transform.childCount);
         Assert.Equal("b", Game.Sprite(Upper));
+        game.Run("tap " + Game.Box + "/#1/Toggle");
+        Assert.Equal("ColorLumps/Clothes/a", Decorator.BodyTemplate.Upper.Color);
+        game.Run("tap " + Game.Box + "/#2/Toggle");
+        Assert.Equal("ColorLumps/Clothes/b", Decorator.BodyTemplate.Upper.Color);
         game.NoException();
     }
 

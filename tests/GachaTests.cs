@@ -136,7 +136,10 @@ public class GachaTests
     public void J15_TimerCountsDownToAFreeDraw()
     {
         using var game = Open("40G001");
-        game.Run("tap " + Panel + "/TouchBtn", "wait 3");
+        game.Run("tap " + Panel + "/TouchBtn", "wait 3", "tap " + Panel + "/DisplayPopupBox/OKBtn", "tap " + Panel + "/ReturnBtn", "wait 2");
+        PlayerPrefs.SetString("TouchTimerSpawnTime", System.DateTime.UtcNow.AddSeconds(-60).ToString());
+        game.Run("tap Canvas/UIGame/GachaBtn", "wait 2");
+        Assert.Matches("00:28:5[0-7] free", Game.Get<Text>(Panel + "/Machine/Timer").text);
         Assert.False(Game.Get<UIGacha>(Panel).IsTimerFree);
         PlayerPrefs.SetString("TouchTimerSpawnTime", System.DateTime.UtcNow.AddSeconds(2 - 1800).ToString());
         game.Run("focus");
