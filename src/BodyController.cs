@@ -304,7 +304,7 @@ public class BodyController : MonoBehaviour
             // The outer pose shows skin, so it is dyed with the skin color to match.
             var pose = slot.parent.parent.Find("Clothes/Outer/Pose");
             pose.Find("Base").GetComponent<SpriteRenderer>().color = lump.Basic;
-            pose.Find("Subline").GetComponent<SpriteRenderer>().color = lump.Line; ;
+            pose.Find("Subline").GetComponent<SpriteRenderer>().color = lump.Line;
         }
         else if (slot.name == "Bangs" || slot.name == "Other")
         {

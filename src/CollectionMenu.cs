@@ -21,7 +21,6 @@ public class CollectionMenu : MonoBehaviour
         DirectoryInfo di = new DirectoryInfo(PicDir);
         FileInfo[] fis =  di.GetFiles("*.png");
 
-        int i = 0;
         // Each TemplatePic<i>.png goes back to slot i; this assumes there are no more PNGs than
         // TemplateImag entries.
         foreach (var f in fis)
@@ -39,10 +38,8 @@ public class CollectionMenu : MonoBehaviour
             t.LoadImage(pngData);
             t.Apply();
 
-            i = int.Parse(f.Name.Substring("TemplatePic".Length, f.Name.Length - "TemplatePic".Length - ".png".Length));
+            int i = int.Parse(f.Name.Substring("TemplatePic".Length, f.Name.Length - "TemplatePic".Length - ".png".Length));
             TemplateImag[i].sprite = Sprite.Create(t,new Rect(0,0,t.width,t.height),new Vector2(0.5f,0.5f),100);
-
-            i++;
         }
     }
 

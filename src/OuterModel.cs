@@ -80,16 +80,16 @@ public class OuterModel : UnitModel
         base.Unload(body);
         // The default "Pose/Normal" arms replace the outer pose and are tinted to the current
         // skin.
-        Pose pose1 = Resources.Load<Pose>("Pose/Normal");
+        Pose pose = Resources.Load<Pose>("Pose/Normal");
         SpriteRenderer Base = body.Find("Clothes/Outer").Find("Pose/Base").GetComponent<SpriteRenderer>();
         SpriteRenderer Line = body.Find("Clothes/Outer").Find("Pose/Line").GetComponent<SpriteRenderer>();
         SpriteRenderer Subline = body.Find("Clothes/Outer").Find("Pose/Subline").GetComponent<SpriteRenderer>();
         Base.sortingLayerName = "Skin";
         Line.sortingLayerName = "Skin";
         Subline.sortingLayerName = "Skin";
-        Base.sprite = pose1.Base;
-        Line.sprite = pose1.Line;
-        Subline.sprite = pose1.Subline;
+        Base.sprite = pose.Base;
+        Line.sprite = pose.Line;
+        Subline.sprite = pose.Subline;
         ColorLump skin = GetCurrentSkin(body.GetComponent<BodyDecorator>().BodyTemplate);
         Base.color = skin.Basic;
         Subline.color = skin.Line;
@@ -102,16 +102,16 @@ public class OuterModel : UnitModel
     public void UnloadFromTemplate(Transform body)
     {
         body.Find("Clothes/Outer").GetComponent<SpriteRenderer>().sprite = null;
-        Pose pose1 = Resources.Load<Pose>("Pose/Normal");
+        Pose pose = Resources.Load<Pose>("Pose/Normal");
         SpriteRenderer Base = body.Find("Clothes/Outer").Find("Pose/Base").GetComponent<SpriteRenderer>();
         SpriteRenderer Line = body.Find("Clothes/Outer").Find("Pose/Line").GetComponent<SpriteRenderer>();
         SpriteRenderer Subline = body.Find("Clothes/Outer").Find("Pose/Subline").GetComponent<SpriteRenderer>();
         Base.sortingLayerName = "Skin";
         Line.sortingLayerName = "Skin";
         Subline.sortingLayerName = "Skin";
-        Base.sprite = pose1.Base;
-        Line.sprite = pose1.Line;
-        Subline.sprite = pose1.Subline;
+        Base.sprite = pose.Base;
+        Line.sprite = pose.Line;
+        Subline.sprite = pose.Subline;
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ public class Streategy
             case "10"://Bangs
                 return DataManager.Instance.DataProps.BangsList[index];
             case "11"://Back
-                return DataManager.Instance.DataProps.BackList[index]; ;
+                return DataManager.Instance.DataProps.BackList[index];
             case "12"://Other
                 return DataManager.Instance.DataProps.OtherList[index];
             case "21"://Lower

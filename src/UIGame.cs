@@ -126,7 +126,7 @@ public class UIGame : MonoBehaviour
         Image avatar = avatarImage.GetComponent<Image>();
         // Keeps the screen's aspect at the frame's width. A width of 600 on a 1080×1920 screen
         // gives a height of 600 × 1920 / 1080 ≈ 1066.7.
-        float height = (float)Screen.height / (float)Screen.width * rect.rect.width;
+        float height = (float)Screen.height / Screen.width * rect.rect.width;
         rect.sizeDelta = new Vector2(rect.rect.width, height);
         avatar.sprite = Sprite.Create(t2d, new Rect(0, 0, t2d.width, t2d.height), new Vector2(0.5f, 0.5f), 100f);
 
