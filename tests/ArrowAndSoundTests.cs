@@ -11,7 +11,7 @@ public class ArrowAndSoundTests
     static string Arrow => Game.Get<Image>("Canvas/UIArrow").sprite.name;
 
     [Fact]
-    public void J21_ArrowRaisesAndLowersTheMenus()
+    public void ArrowRaisesAndLowersTheMenus()
     {
         using var game = new Game();
         game.Run("tap Canvas/UIArrow");
@@ -34,7 +34,7 @@ public class ArrowAndSoundTests
     }
 
     [Fact]
-    public void J22_AudioButtonMutesAndRestoresTheSounds()
+    public void AudioButtonMutesAndRestoresTheSounds()
     {
         using var game = new Game();
         game.Run("tap Canvas/UIGame/EditBtn", "tap Canvas/UIGame/AudioBtn", "tap Canvas/UIGame/AddBtn");

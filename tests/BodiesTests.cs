@@ -10,7 +10,7 @@ public class BodiesTests
     static string Tween(string path) => Game.Get<DOTweenAnimation>(path).Direction;
 
     [Fact]
-    public void J5_DecorationsSpawnMoveAndGoToTheTrash()
+    public void DecorationsSpawnMoveAndGoToTheTrash()
     {
         using var game = new Game();
         game.Run("tap Canvas/FirMenu/FirToggle4", "tap " + Game.Items + "/#0/Button", "tap " + Game.Items + "/#1/Button");
@@ -35,7 +35,7 @@ public class BodiesTests
     }
 
     [Fact]
-    public void J6_SeveralBodies()
+    public void SeveralBodies()
     {
         using var game = new Game();
         for (int i = 0; i < 6; i++) game.Run("tap Canvas/UIGame/AddBtn");
@@ -70,7 +70,7 @@ public class BodiesTests
     }
 
     [Fact]
-    public void J6_TheOnlyBodyIsNotOfferedToTheTrash()
+    public void TheOnlyBodyIsNotOfferedToTheTrash()
     {
         using var game = new Game();
         game.Run("press Character/Body");
@@ -80,7 +80,7 @@ public class BodiesTests
     }
 
     [Fact]
-    public void J7_ClearRestoresTheOutfitAndRemovesDecorations()
+    public void ClearRestoresTheOutfitAndRemovesDecorations()
     {
         using var game = new Game();
         game.Run("tap Canvas/FirMenu/FirToggle2", "tap " + Game.Items + "/#1/Toggle",
@@ -95,7 +95,7 @@ public class BodiesTests
     }
 
     [Fact]
-    public void J8_EditButtonsPlayForwardThenBackward()
+    public void EditButtonsPlayForwardThenBackward()
     {
         using var game = new Game();
         var buttons = new[] { "ClearBtn", "HelpBtn", "CommentBtn", "AudioBtn" };

@@ -44,7 +44,7 @@ public class BuilderTests
     }
 
     [Fact]
-    public void J18_BuildsTheCatalogueFromAnArtTree()
+    public void BuildsTheCatalogueFromAnArtTree()
     {
         var dir = Path.Combine(Path.GetTempPath(), "cutegirl-builder-" + Guid.NewGuid().ToString("N"));
         foreach (var file in ArtTree().Append("Data/keep"))

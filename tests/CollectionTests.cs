@@ -15,7 +15,7 @@ public class CollectionTests
     static Template Slot(int i) => DataManager.Instance.DataTemplateLibrary.TemplateList[i];
 
     [Fact]
-    public void J10_ScreenshotIsWrittenAndShown()
+    public void ScreenshotIsWrittenAndShown()
     {
         using var game = new Game();
         game.Run("tap Canvas/UIGame/AddBtn", "tap Canvas/UIGame/ScreenshotBtn");
@@ -30,7 +30,7 @@ public class CollectionTests
     }
 
     [Fact]
-    public void J11_SaveAndLoadOutfits()
+    public void SaveAndLoadOutfits()
     {
         using var game = new Game();
         game.Run("tap Canvas/FirMenu/FirToggle2", "tap " + Game.Items + "/#1/Toggle",

@@ -11,7 +11,7 @@ public class DressingTests
     static Recorder Recorder => BodyController.Instance.Body.GetComponent<Recorder>();
 
     [Fact]
-    public void J2_BrowseMenus()
+    public void BrowseMenus()
     {
         using var game = new Game();
         DataManager.Instance.DataUser.OwnedPropList.Add(new PropRecord("20G001", EUnlockType.Gacha));
@@ -36,7 +36,7 @@ public class DressingTests
     }
 
     [Fact]
-    public void J3_DressABody()
+    public void DressABody()
     {
         using var game = new Game();
         game.Run("tap Canvas/UIGame/AddBtn", "tap Canvas/FirMenu/FirToggle2", "tap " + Game.Items + "/#1/Toggle");
@@ -73,7 +73,7 @@ public class DressingTests
     }
 
     [Fact]
-    public void J4_ColourAnItem()
+    public void ColourAnItem()
     {
         using var game = new Game();
         game.Run("tap Canvas/FirMenu/FirToggle2", "tap " + Game.Items + "/#0/Toggle");
@@ -100,7 +100,7 @@ public class DressingTests
     }
 
     [Fact]
-    public void J4_GachaColourShowsOnlyOnceOwned()
+    public void GachaColourShowsOnlyOnceOwned()
     {
         using var game = new Game();
         DataManager.Instance.DataUser.OwnedPropList.Add(new PropRecord("20G001", EUnlockType.Gacha));
@@ -118,7 +118,7 @@ public class DressingTests
     }
 
     [Fact]
-    public void J19_DuplicateContentFollowsTheList()
+    public void DuplicateContentFollowsTheList()
     {
         using var game = new Game();
         game.Run("tap Canvas/FirMenu/FirToggle2", "scroll Canvas/ItemScroll 120");

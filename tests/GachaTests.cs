@@ -19,7 +19,7 @@ public class GachaTests
     }
 
     [Fact]
-    public void J12_DrawFreeThenWithCoins()
+    public void DrawFreeThenWithCoins()
     {
         using var game = Open("40G001");
         Assert.Equal("touch_free", Game.Get<Image>(Panel + "/TouchBtn").sprite.name);
@@ -84,7 +84,7 @@ public class GachaTests
     }
 
     [Fact]
-    public void J13_VideoGrantsFiveCoins()
+    public void VideoGrantsFiveCoins()
     {
         using var game = Open("40G001");
         game.Run("tap " + Panel + "/GachaCoinBtn", "wait 1", "tap " + Panel + "/AdPopupBox/AdBtn");
@@ -99,7 +99,7 @@ public class GachaTests
     }
 
     [Fact]
-    public void J14_ReturnWaitsForTheInterstitial()
+    public void ReturnWaitsForTheInterstitial()
     {
         using var game = Open("40G001");
         game.Run("wait 1", "tap " + Panel + "/ReturnBtn");
@@ -125,7 +125,7 @@ public class GachaTests
     }
 
     [Fact]
-    public void J14_ReturnIsIgnoredWhileADrawPlays()
+    public void ReturnIsIgnoredWhileADrawPlays()
     {
         using var game = Open("40G001");
         game.Run("wait 1", "tap " + Panel + "/TouchBtn", "tap " + Panel + "/ReturnBtn", "frames 5");
@@ -133,7 +133,7 @@ public class GachaTests
     }
 
     [Fact]
-    public void J15_TimerCountsDownToAFreeDraw()
+    public void TimerCountsDownToAFreeDraw()
     {
         using var game = Open("40G001");
         game.Run("tap " + Panel + "/TouchBtn", "wait 3", "tap " + Panel + "/DisplayPopupBox/OKBtn", "tap " + Panel + "/ReturnBtn", "wait 2");
@@ -151,7 +151,7 @@ public class GachaTests
     }
 
     [Fact]
-    public void J20_PopupTriggerWaitsOneSecond()
+    public void PopupTriggerWaitsOneSecond()
     {
         using var game = Open("40G001");
         game.Run("tap " + Panel + "/GachaCoinBtn");

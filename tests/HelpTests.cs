@@ -8,7 +8,7 @@ public class HelpTests
     static float Page => Game.Find(Guide + "GuideImage").transform.position.x;
 
     [Fact]
-    public void J9_GuidePagesAndFirstRunOpensTheGachaGuide()
+    public void GuidePagesAndFirstRunOpensTheGachaGuide()
     {
         using var game = new Game();
         game.Run("tap Canvas/UIGame/HelpBtn");

@@ -3,7 +3,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void J1_FirstBodyWearsTheInitialOutfit()
+    public void FirstBodyWearsTheInitialOutfit()
     {
         using var game = new Game();
         Assert.Equal("clothes_upper_0", Game.Sprite("Character/Body/Clothes/Upper"));

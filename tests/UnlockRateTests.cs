@@ -7,7 +7,7 @@ public class UnlockRateTests
     const string Stars = "Canvas/CommentPanel/Stars/";
 
     [Fact]
-    public void J16_VideoUnlocksAnItemAndAColourForGood()
+    public void VideoUnlocksAnItemAndAColourForGood()
     {
         using var game = new Game();
         game.Run("tap Canvas/FirMenu/FirToggle2", "tap " + Game.Items + "/#2/LockedMask");
@@ -29,7 +29,7 @@ public class UnlockRateTests
     }
 
     [Fact]
-    public void J16_HandlerUnlocksWhatItIsGiven()
+    public void HandlerUnlocksWhatItIsGiven()
     {
         using var game = new Game();
         var mask = new GameObject("Mask");
@@ -60,7 +60,7 @@ public class UnlockRateTests
     }
 
     [Fact]
-    public void J17_RateTheGame()
+    public void RateTheGame()
     {
         using var game = new Game();
         game.Run("tap Canvas/UIGame/CommentBtn");
